@@ -6,7 +6,7 @@
  * string. Both types release their buffers and lists on Dispose. The receive time is stamped
  * locally at construction and kept out of binary serialization.
  */
-using ALVEVAN.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -17,7 +17,7 @@ using ALVEVAN.Bug.HTTP;
 using ALVEVAN.Bug.UC;
 using ALVEVAN.Helper;
 using ALVEVAN.LiveUpdate.UC;
-using ALVEVAN.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Startup;
 
 #endregion

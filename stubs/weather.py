@@ -1,0 +1,3 @@
+"""Weather service pages of the stand-in server (server.py): find.aspx and data.aspx."""
+
+PAGES = {}
