@@ -127,8 +127,8 @@ namespace ALVEVAN.Weather
                                             City = sCity,
                                             Country = sCountry,
                                             FullName = sFullName,
-                                            Latitude = logSucess ? (double?)longitude : null,
-                                            Longitude = latSucess ? (double?)latitude : null,
+                                            Latitude = latSucess ? (double?)latitude : null,
+                                            Longitude = logSucess ? (double?)longitude : null,
                                             State = sState,
                                             ZipCode = zipSucess ? (int?)zipCode : null,
                                             LocationCode = locationCode

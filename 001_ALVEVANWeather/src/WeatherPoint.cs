@@ -6,7 +6,6 @@
  */
 using System;
 using System.Xml.Serialization;
-using ALVEVAN.Model;
 using ALVEVAN.Helper;
 
 namespace ALVEVAN.Weather

@@ -14,7 +14,6 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
 using ALVEVAN.Helper;
-using ALVEVAN.Model;
 
 namespace ALVEVAN.Weather.Converter
 {

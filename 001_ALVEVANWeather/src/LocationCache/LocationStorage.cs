@@ -1,8 +1,8 @@
 /*
  * Keeps one MsnLocation in memory, loaded lazily from a JSON file in the user's documents folder
- * and written back by Save. The static constructor fixes the path, the Location getter loads on
+ * and written back by Save. The static constructor fixes the path, Location() loads on
  * first use, and Save serializes whatever object is cached at that moment. Reload clears the cache
- * and returns a freshly read object without storing it, so the next Location read loads the file
+ * and returns a freshly read object without storing it, so the next Location() call loads the file
  * again and Save does nothing until then.
  */
 namespace LocationCache
@@ -19,16 +19,13 @@ namespace LocationCache
 
         private static MsnLocation _location;
 
-        internal static MsnLocation Location
+        internal static MsnLocation Location()
         {
-            get
+            if (_location == null)
             {
-                if (_location == null)
-                {
-                    _location = LoadLocation();
-                }
-                return _location;
+                _location = LoadLocation();
             }
+            return _location;
         }
 
         private static MsnLocation LoadLocation()
@@ -79,8 +76,9 @@ namespace LocationCache
             }
             try
             {
-                // FileMode.Create truncates an existing file; any exception here, such as a
-                // missing folder, is caught and ignored, so Save never reports failure.
+                // The folder is created first; FileMode.Create truncates an existing file; any
+                // exception here is caught and ignored, so Save never reports failure.
+                Directory.CreateDirectory(Path.GetDirectoryName(_path));
                 using (var ofs = new FileStream(_path, FileMode.Create))
                 {
                     var location1 = JsonHelper.ConvertJsonToStr(_location);

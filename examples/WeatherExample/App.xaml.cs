@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WeatherExample
+{
+    public partial class App : Application
+    {
+    }
+}
