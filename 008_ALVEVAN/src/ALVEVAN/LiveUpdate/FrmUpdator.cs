@@ -259,7 +259,7 @@ namespace ALVEVAN.LiveUpdate
 				}
 				if (dn != null)
 				{
-					bool bExists = _files.Exists(file => file.URL == dn.ResourceLocation.URL);
+					bool bExists = dn.ResourceLocation.URL == _selfFile.URL || _files.Exists(file => file.URL == dn.ResourceLocation.URL);
 					if (!bExists)
 					{
 						DownloadManager.Instance.RemoveDownloadFile(dn);
