@@ -4,7 +4,7 @@
  * window handle is an X window id; this library works on it through its own X connection.
  *   CreateRoundRectRgn/SetWindowRgn: shape the window's top-level X window (X Shape extension).
  *   ReleaseCapture: ungrabs the pointer (of this connection).
- *   SendMessage: WM_SYSCOMMAND with SC_MOVE moves the top-level window with the pointer until
+ *   SendMessage: WM_SYSCOMMAND with SC_MOVE (or 0xF009, as FormEx sends) moves the top-level window with the pointer until
  *     the left button is up (the caption drag); other messages are not handled (0).
  *   GetWindowDC/ReleaseDC: a libgdiplus graphics on the X window, which Graphics.FromHdc takes.
  */
@@ -19,6 +19,7 @@ extern int GdipDeleteGraphics(void *graphics);
 
 #define WM_SYSCOMMAND 0x0112
 #define SC_MOVE 0xF010
+#define SC_DRAGMOVE 0xF009 /* SC_SIZE with 9: moves the window with the mouse, like SC_MOVE */
 #define MAX_REGIONS 64
 
 typedef struct { int x1, y1, x2, y2, w, h; } Region_;
@@ -99,7 +100,7 @@ int ReleaseCapture(void)
 int SendMessage(Window hwnd, int msg, int wparam, int lparam)
 {
     Display *d = dpy();
-    if (!d || msg != WM_SYSCOMMAND || (wparam & 0xFFF0) != SC_MOVE)
+    if (!d || msg != WM_SYSCOMMAND || ((wparam & 0xFFF0) != SC_MOVE && wparam != SC_DRAGMOVE))
         return 0;
     Window top = toplevel(d, hwnd), root, child;
     int sx, sy, x, y, wx, wy;
