@@ -6,6 +6,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ALVEVAN.LiveUpdate.UC;
 
 namespace ALVEVAN.Bug.UC
 {
