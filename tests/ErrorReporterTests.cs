@@ -18,37 +18,12 @@ namespace ALVEVAN.Tests
         // (restart unticked, so closing starts nothing). Returns once the window has closed.
         private static void Run (string error, Action<FrmError> act, bool closeAfter = true)
         {
-            Exception failure = null;
-            Thread thread = new Thread(() =>
+            WindowRunner.Run(() => new FrmError(error), form =>
             {
-                FrmError form = new FrmError(error);
-                form.Shown += (s, e) =>
-                {
-                    try
-                    {
-                        Get<CheckBoxEx>(form, "restartCheckBox").Checked = false;
-                        SynchronizationContext.SetSynchronizationContext(new FormContext(form));
-                        act(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = ex;
-                        closeAfter = true;
-                    }
-                    if (closeAfter)
-                    {
-                        form.Close();
-                    }
-                };
-                Application.Run(form);
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(30000), "the window did not close");
-            if (failure != null)
-            {
-                throw new Exception("in the window", failure);
-            }
+                Get<CheckBoxEx>(form, "restartCheckBox").Checked = false;
+                SynchronizationContext.SetSynchronizationContext(new FormContext(form));
+                act(form);
+            }, closeAfter);
         }
 
         // Mono's WindowsFormsSynchronizationContext posts to the thread that made the first control

@@ -71,39 +71,16 @@ namespace ALVEVAN.Tests
             File.Delete(Dir + "upd-self.dat");
             VarDefine.ProxyHostName = "127.0.0.1";
             VarDefine.ProxyHostPort = int.Parse(Environment.GetEnvironmentVariable("STUB_PORT") ?? "8765");
-            Exception failure = null;
-            FrmUpdator form = null;
-            Thread thread = new Thread(() =>
+            return WindowRunner.Run(() =>
             {
-                form = new FrmUpdator();
+                FrmUpdator form = new FrmUpdator();
                 form.FormClosed -= (FormClosedEventHandler)Delegate.CreateDelegate(typeof(FormClosedEventHandler), form, "FrmUpdatorFormClosed");
-                form.Shown += (s, e) =>
-                {
-                    try
-                    {
-                        Application.DoEvents();
-                        act(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = ex;
-                        closeAfter = true;
-                    }
-                    if (closeAfter)
-                    {
-                        form.Close();
-                    }
-                };
-                Application.Run(form);
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(30000), "the window did not close");
-            if (failure != null)
+                return form;
+            }, form =>
             {
-                throw new Exception("in the window", failure);
-            }
-            return form;
+                Application.DoEvents();
+                act(form);
+            }, closeAfter);
         }
 
         [Fact]
