@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ALVEVAN.MP.Package;
 using ALVEVAN.MP.PackageHandler;
+using ALVEVAN.Service.Entity;
 using Xunit;
 
 namespace ALVEVAN.Tests
@@ -56,6 +57,15 @@ namespace ALVEVAN.Tests
         public void FromBytesOfBytesThatDoNotDecryptGivesNull()
         {
             Assert.Null(MessageHandler.FromBytes(new byte[] { 1, 2, 3, 4, 5 }));
+        }
+
+        [Fact]
+        public void PacketsAndMessagesThatAreEqualAreOneKeyInAHashSet()
+        {
+            MessagePack pack = new MessagePack();
+            Assert.Single(new HashSet<MessagePack> { pack, new MessagePack { MessageID = pack.MessageID } });
+            BSMessage message = new BSMessage();
+            Assert.Single(new HashSet<BSMessage> { message, new BSMessage { Tick = message.Tick } });
         }
     }
 }

@@ -151,7 +151,7 @@ namespace ALVEVAN.MP.Package
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.MessageID.GetHashCode();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -355,7 +355,7 @@ namespace ALVEVAN.Service.Entity
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Tick.GetHashCode();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
