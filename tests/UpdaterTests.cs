@@ -8,6 +8,8 @@ using System.Threading;
 using System.Windows.Forms;
 using ALVEVAN.DL;
 using ALVEVAN.DL.Download;
+using ALVEVAN.DL.Enum;
+using ALVEVAN.DL.Formatter;
 using ALVEVAN.LiveUpdate;
 using ALVEVAN.LiveUpdate.UC;
 using Xunit;
@@ -57,13 +59,9 @@ namespace ALVEVAN.Tests
         // Runs FrmUpdator on its own UI thread as Launcher.Program does, with the list written and
         // the proxy pointing at the stand-in; act runs once it is shown. Its FormClosed handler
         // (Application.Exit) is taken off so that other tests' windows stay open.
-        private static FrmUpdator Run(Action<FrmUpdator> act, bool closeAfter = true)
+        private static FrmUpdator Run(Action<FrmUpdator> act, bool closeAfter = true, bool isStart = false)
         {
-            foreach (FieldInfo handler in typeof(DownloadManager).GetFields(Any).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-            {
-                handler.SetValue(DownloadManager.Instance, null);
-            }
-            DownloadManager.Instance.Downloads.Clear();
+            ResetManager();
             if (Directory.Exists(Dir + "temp"))
             {
                 Directory.Delete(Dir + "temp", true);
@@ -74,6 +72,7 @@ namespace ALVEVAN.Tests
             return WindowRunner.Run(() =>
             {
                 FrmUpdator form = new FrmUpdator();
+                typeof(FrmUpdator).GetField("_isStart", Any).SetValue(form, isStart);
                 form.FormClosed -= (FormClosedEventHandler)Delegate.CreateDelegate(typeof(FormClosedEventHandler), form, "FrmUpdatorFormClosed");
                 return form;
             }, form =>
@@ -81,6 +80,16 @@ namespace ALVEVAN.Tests
                 Application.DoEvents();
                 act(form);
             }, closeAfter);
+        }
+
+        // Takes off every handler of the shared manager and its downloads.
+        private static void ResetManager()
+        {
+            foreach (FieldInfo handler in typeof(DownloadManager).GetFields(Any).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+            {
+                handler.SetValue(DownloadManager.Instance, null);
+            }
+            DownloadManager.Instance.Downloads.Clear();
         }
 
         [Fact]
@@ -122,6 +131,32 @@ namespace ALVEVAN.Tests
                 Assert.Empty(DownloadManager.Instance.Downloads);
             });
             Assert.False(File.Exists(Dir + "update.xml"));
+        }
+
+        [Fact]
+        public void StartedWithIsStartAndNoListItLoadsWithNoStartButton()
+        {
+            File.Delete(Dir + "update.xml");
+            Run(form => Assert.False(((ButtonEx)Field(form, "btnStart")).Visible), isStart: true);
+        }
+
+        [Fact]
+        public void DownloadRowsShowEachValueUnderItsColumnRefreshWhileWorkingAndLetGoOfTheManagerAtDispose()
+        {
+            ResetManager();
+            Downloader download = DownloadManager.Instance.Add(new ALVEVAN.DL.Resource.ResourceLocation { URL = "http://updates.example/row.dat" }, Dir + "temp/row.dat", 1, false);
+            using (DownloadList list = new DownloadList())
+            {
+                ListView rows = (ListView)Field(list, "listView");
+                Func<string, string> cell = header => rows.Items[0].SubItems[rows.Columns.Cast<ColumnHeader>().Single(c => c.Text == header).Index].Text;
+                Assert.Equal(download.CreatedDateTime.ToShortDateString() + " " + download.CreatedDateTime.ToShortTimeString(), cell("创建时间"));
+                typeof(Downloader).GetProperty("DownLoaderState").SetValue(download, EDownloaderState.Working);
+                list.UpdateDownloadList();
+                typeof(Downloader).GetProperty("DownloadedCompletedTotal").SetValue(download, 2048L);
+                list.UpdateDownloadList();
+                Assert.Equal(ByteFormatter.ToString(2048), cell("已下载"));
+            }
+            Assert.DoesNotContain(typeof(DownloadManager).GetFields(Any).Select(f => f.GetValue(DownloadManager.Instance)).OfType<Delegate>().SelectMany(d => d.GetInvocationList()), d => d.Target is DownloadList);
         }
 
         // Width 284: close 245..284; minimize in the maximize slot unless all three are shown.

@@ -1,9 +1,10 @@
 /*
  * Shows every download of the shared DownloadManager as one row in an owner-drawn list and lets
  * callers start or pause the selected ones. Rows are built when the control is constructed and
- * whenever the manager reports an added download; removed downloads lose their rows on the UI
- * thread. Two hashtables link each row to its downloader and back, and every action finds its
- * downloader through them. Cell values are not refreshed on their own: callers run
+ * whenever the manager reports an added download; removed downloads lose their rows, on the UI
+ * thread once the window exists. Disposing the control takes its handlers off the manager. Two
+ * hashtables link each row to its downloader and back, and every action finds its downloader
+ * through them. Cell values are not refreshed on their own: callers run
  * UpdateDownloadList, as PauseAll does, and UpdateUI to raise SelectionChange.
  */
 using System;
@@ -50,6 +51,8 @@ namespace ALVEVAN.LiveUpdate
             {
                 components.Dispose();
             }
+            DownloadManager.Instance.DownloadAdded -= DownloadAdded;
+            DownloadManager.Instance.DownloadRemoved -= DownloadRemoved;
             base.Dispose(disposing);
         }
 
@@ -79,10 +82,10 @@ namespace ALVEVAN.LiveUpdate
 				colProgress,
 				colTimeLeft,
 				colRate,
-				colSavedTo,
 				colCreated,
 				colState,
-				colMode
+				colMode,
+				colSavedTo
 			});
             listView.Dock = DockStyle.Fill;
             listView.FullRowSelect = true;
@@ -232,8 +235,8 @@ namespace ALVEVAN.LiveUpdate
 
         private void DownloadRemoved(object e, DownloaderEventArgs i)
         {
-            // Removal always goes through BeginInvoke, so the row disappears later on the UI
-            // thread, after this handler returns.
+            // Once the window handle exists, removal goes through BeginInvoke, so the row
+            // disappears later on the UI thread; before that it is removed directly.
             MethodInvoker method = delegate
             {
                 ListViewItem listViewItem = downloaderToItem[i.Downloader] as ListViewItem;
@@ -246,7 +249,14 @@ namespace ALVEVAN.LiveUpdate
                     listViewItem.Remove();
                 }
             };
-            BeginInvoke(method);
+            if (IsHandleCreated)
+            {
+                BeginInvoke(method);
+            }
+            else
+            {
+                method();
+            }
         }
 
         /// <summary>
@@ -308,9 +318,9 @@ namespace ALVEVAN.LiveUpdate
                 // no Tag and counts as Faild, so its first refresh always happens.
                 EDownloaderState eDownloaderState = (item.Tag != null) ? ((EDownloaderState)item.Tag) : EDownloaderState.Faild;
                 // A row is rewritten when its state changed since the last refresh or its cached
-                // state is Faild or Complated. Any other row whose state stayed the same keeps its
-                // old size, progress, time and rate text.
-                if (eDownloaderState != downloader.DownLoaderState || eDownloaderState == EDownloaderState.Faild || eDownloaderState == EDownloaderState.Complated)
+                // state is Working, Faild or Complated. Any other row whose state stayed the same
+                // keeps its old size, progress, time and rate text.
+                if (eDownloaderState != downloader.DownLoaderState || eDownloaderState == EDownloaderState.Working || eDownloaderState == EDownloaderState.Faild || eDownloaderState == EDownloaderState.Complated)
                 {
                     item.SubItems[1].Text = ByteFormatter.ToString(downloader.FileSize);
                     item.SubItems[2].Text = ByteFormatter.ToString(downloader.DownloadedCompletedTotal);

@@ -457,7 +457,7 @@ namespace ALVEVAN.LiveUpdate
 				this.btnStart.Visible = false;
 			}
 
-			if (_isStart)
+			if (_isStart && _downs != null)
 			{
 				BtnStartClick(null, null);
 				notifyIcon1.ShowBalloonTip(2000, "信息提示", "正在进行更新下载!", ToolTipIcon.Info);

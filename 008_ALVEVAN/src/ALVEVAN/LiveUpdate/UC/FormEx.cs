@@ -302,7 +302,10 @@ namespace ALVEVAN.LiveUpdate.UC
 			this.DrawSysButton(graphics, this.GetCloseButtonState(), this.GetCloseButtonRect(), Licensing.LicenseGuard.DecodeStringAt(164));
 			if (this.showIcon)
 			{
-				graphics.DrawImage(base.Icon.ToBitmap(), this.GetIconRect());
+				using (Bitmap icon = base.Icon.ToBitmap())
+				{
+					graphics.DrawImage(icon, this.GetIconRect());
+				}
 			}
 			if (!string.IsNullOrWhiteSpace(base.Text))
 			{
