@@ -138,7 +138,8 @@ namespace ALVEVAN.Bug
 
         /// <summary>
         /// Builds the report from Program's static values and the form's text boxes, starts the
-        /// upload, then disables the button so repeated clicks cannot post duplicates.
+        /// upload, then disables the button and the send-report box so repeated clicks cannot
+        /// post duplicates.
         /// </summary>
         private void SendButton_Click (object sender, EventArgs e)
         {
@@ -167,6 +168,7 @@ namespace ALVEVAN.Bug
             this.SendReport(report, this.OnReportSent);
             this.sendButton.Text = "发送中...";
             this.sendButton.Enabled = false;
+            this.sendReportCheckBox.Enabled = false;
         }
 
         /// <summary>

@@ -39,7 +39,10 @@ namespace ALVEVAN.Bug.UC
                     this.graphics = Graphics.FromHdc(hdc);
                     // A white frame 4 pixels wide first covers the border drawn before, so
                     // switching bitmaps leaves no traces of the old one.
-                    this.graphics.DrawRectangle(new Pen(Brushes.White, 4), 0, 0, Width, Height);
+                    using (Pen pen = new Pen(Brushes.White, 4))
+                    {
+                        this.graphics.DrawRectangle(pen, 0, 0, Width, Height);
+                    }
                     if (this.newBorderImage == null)
                     {
                         this.newBorderImage = ALVEVANResource.frameBorderEffect_normalDraw;
@@ -50,7 +53,7 @@ namespace ALVEVAN.Bug.UC
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(0, 0, 4, 4), 0, 0, 4, 4,GraphicsUnit.Pixel);
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(4, 0, Width-8, 4), 4, 0, this.newBorderImage.Width -8, 4, GraphicsUnit.Pixel);
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(Width - 4, 0, 4, 4), this.newBorderImage.Width - 4, 0, 4, 4, GraphicsUnit.Pixel);
-                    this.graphics.DrawImage(this.newBorderImage, new Rectangle(0, 4, 4, Height-6), 0, 4, 4, this.newBorderImage.Height - 8, GraphicsUnit.Pixel);
+                    this.graphics.DrawImage(this.newBorderImage, new Rectangle(0, 4, 4, Height-6), 0, 4, 4, this.newBorderImage.Height - 6, GraphicsUnit.Pixel);
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(Width - 4, 4, 4, Height - 6), this.newBorderImage.Width - 4, 4, 4, this.newBorderImage.Height-6, GraphicsUnit.Pixel);
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(0, Height-2, 2, 2),0, this.newBorderImage.Height - 2, 2, 2, GraphicsUnit.Pixel);
                     this.graphics.DrawImage(this.newBorderImage, new Rectangle(2, Height-2, Width-2, 2), 2, this.newBorderImage.Height - 2, this.newBorderImage.Width - 4, 2, GraphicsUnit.Pixel);
@@ -70,6 +73,7 @@ namespace ALVEVAN.Bug.UC
 
         protected override void OnMouseEnter (EventArgs e)
         {
+            base.OnMouseEnter(e);
             this.newBorderImage = ALVEVANResource.frameBorderEffect_mouseDownDraw;
             // Invalidate leads to a new paint, which redraws the border with the image chosen
             // here.
@@ -78,6 +82,7 @@ namespace ALVEVAN.Bug.UC
 
         protected override void OnMouseLeave (EventArgs e)
         {
+            base.OnMouseLeave(e);
             this.newBorderImage = ALVEVANResource.frameBorderEffect_normalDraw;
             this.Invalidate();
         }
