@@ -38,9 +38,9 @@ namespace ALVEVAN.Weather
 			List<MsnLocation> msnLocations=new List<MsnLocation>();
 			try
 			{
-                // The query is appended to the lookup URL, and each weatherLocation element in the
-                // XML reply becomes one MsnLocation.
-                string sURL = @"http://weather.msn.com/find.aspx?svc=lookup&src=outlook&weasearchstr=" + query;
+                // The query is escaped and appended to the lookup URL, and each weatherLocation
+                // element in the XML reply becomes one MsnLocation.
+                string sURL = @"http://weather.msn.com/find.aspx?svc=lookup&src=outlook&weasearchstr=" + Uri.EscapeDataString(query);
 
 				WebRequest wrGetURL;
 

@@ -5,9 +5,9 @@
  * the list box, the other holds the current WeatherReport for both the full and the compact grid.
  * Typing in the search box runs a location query on one background worker, while picking a result,
  * changing units or refreshing runs a weather query on a second worker, which publishes the report
- * and raises WeatherReportChanged. userLocation and unitsSystem are the shared state:
- * CommitLocation copies them into storage, OK or unload then saves it, and Cancel reloads storage
- * and fetches again.
+ * and raises WeatherReportChanged on the UI thread. userLocation and unitsSystem are the shared
+ * state: CommitLocation copies them into storage, OK or unload then saves it, and Cancel reloads
+ * storage and fetches again.
  */
 using System;
 using System.Collections.Generic;
@@ -323,11 +323,14 @@ namespace ALVEVAN.Weather
         /// </summary>
         private void searchWeatherWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            WeatherReport weatherReport = weatherDataProvider.GetLatestWeatherReport(userLocation, unitsSystem);
+            MsnLocation location = userLocation;
+            UnitsSystems units = unitsSystem;
+            WeatherReport weatherReport = weatherDataProvider.GetLatestWeatherReport(location, units);
 
             // A report is accepted only if it matches the current unit system and location code;
-            // otherwise the handler fetches again with the values current at that moment, so a
-            // change made during the fetch is reflected.
+            // otherwise, if the place or units changed during the fetch, the handler fetches again
+            // with the values current at that moment, so the change is reflected. A failed (null)
+            // or unmatched reply for unchanged values ends the query.
             if (weatherReport != null && userLocation != null && weatherReport.Location != null && weatherReport.UnitsSystem == unitsSystem && weatherReport.Location.LocationCode == userLocation.LocationCode)
             {
                 hasResult = true;
@@ -337,7 +340,11 @@ namespace ALVEVAN.Weather
                 weatherReportDataProvider.ObjectInstance = weatherReport;
 
                 if (WeatherReportChanged != null)
-                    WeatherReportChanged(weatherReport); // 通知天气报告已更新
+                    Dispatcher.BeginInvoke(WeatherReportChanged, weatherReport); // 通知天气报告已更新
+            }
+            else if (location == userLocation && units == unitsSystem)
+            {
+                isSearchingWeather = false;
             }
             else
             {

@@ -13,8 +13,8 @@ namespace WeatherExample
         {
             InitializeComponent();
             weatherReader.CloseClicked += Close;
-            // The report arrives on the control's worker thread.
-            weatherReader.WeatherReportChanged += report => Dispatcher.Invoke(() => Title = report.Location.FullName + " " + report.LatestWeather.TemperatureString);
+            // The report arrives on the UI thread.
+            weatherReader.WeatherReportChanged += report => Title = report.Location.FullName + " " + report.LatestWeather.TemperatureString;
 
             visitorInfo.VisitorName = "Visitor 1";
             visitorInfo.VisitorArea = "Seattle, WA";
