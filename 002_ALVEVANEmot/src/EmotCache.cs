@@ -97,16 +97,19 @@ namespace ALVEVAN.Emot
                 // rather than null.
                 using (Stream stream = asm.GetManifestResourceStream("ALVEVAN.Emot.emot.xml"))
                 {
-                    _emotList = getEmotList(stream);
-                    if (_emotList != null && _emotList.Count > 0)
+                    List<EmotItem> emotList = getEmotList(stream);
+                    if (emotList != null && emotList.Count > 0)
                     {
-                        for (int i = 0; i < _emotList.Count; i++)
+                        for (int i = 0; i < emotList.Count; i++)
                         {
-                            EmotItem item = _emotList[i];
+                            EmotItem item = emotList[i];
                             item.Source = string.Format("app://alvevan.emot/emots/{0}", item.FileName);
                             item.MiniSource = string.Format("app://alvevan.emot/emots/minis/{0}", item.MiniFileName);
                         }
                     }
+                    // Published only once every source is set, so an unlocked Get never sees a
+                    // half-filled list.
+                    _emotList = emotList;
                 }
             }
         }
