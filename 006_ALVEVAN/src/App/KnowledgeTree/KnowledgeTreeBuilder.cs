@@ -3,7 +3,7 @@
  * lazily from its local database table, and keeps them in step with the server.
  * RefreshPersonCounts or RefreshCompanyCounts starts requests for id and stamp lists. The key
  * handlers compare those lists with the cache, request each listed new or changed entry, and
- * delete the rest from the database. The item handlers then put each arriving entry into its list
+ * delete the rest from the database and the lists. The item handlers then put each arriving entry into its list
  * and its table, but only while the handlers are attached between SubscribeRemoteEvents and
  * UnsubscribeRemoteEvents. BuildPersonTree and BuildCompanyTree turn the lists into a category,
  * question, answer tree whose nodes carry their entity in Tag, which FindTreeItem, RemoveTreeItem
@@ -114,10 +114,11 @@ namespace App.KnowledgeTree
             {
                 KnowledgeBiz.BeginGetPersonQuestionCateItem(value);
             }
-            // Ids in the delete list are removed from the local table only.
+            // Ids in the delete list are removed from the local table and the cached list.
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.PersonQuestionCateDAL.Delete(id);
+                GetPersonQuestionCates().RemoveAll(item => item.PersonQuestionCateId == id);
             }
         }
 
@@ -163,6 +164,7 @@ namespace App.KnowledgeTree
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.PersonQuestionDAL.Delete(id);
+                GetPersonQuestions().RemoveAll(item => item.PersonQuestionId == id);
             }
         }
 
@@ -205,6 +207,7 @@ namespace App.KnowledgeTree
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.PersonAnswerDAL.Delete(id);
+                GetPersonAnswers().RemoveAll(item => item.PersonAnswerId == id);
             }
         }
 
@@ -246,6 +249,7 @@ namespace App.KnowledgeTree
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.CompanyQuestionCateDAL.Delete(id);
+                GetCompanyQuestionCates().RemoveAll(item => item.CompanyQuestionCateId == id);
             }
         }
 
@@ -287,6 +291,7 @@ namespace App.KnowledgeTree
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.CompanyQuestionDAL.Delete(id);
+                GetCompanyQuestions().RemoveAll(item => item.CompanyQuestionId == id);
             }
         }
 
@@ -327,6 +332,7 @@ namespace App.KnowledgeTree
             foreach (var id in needDeleteList)
             {
                 DBAccessBLL.CompanyAnswerDAL.Delete(id);
+                GetCompanyAnswers().RemoveAll(item => item.CompanyAnswerId == id);
             }
         }
 
@@ -812,7 +818,7 @@ namespace App.KnowledgeTree
             {
                 if (tree is TreeViewItem)
                 {
-                    FilterTreeItem(tree as TreeViewItem, searchPattern);
+                    FilterTreeItem(tree as TreeViewItem, searchPattern, isKeyWordSearch);
                 }
             }
             else
@@ -836,7 +842,7 @@ namespace App.KnowledgeTree
             // Children are filtered first, so when this node decides, each child's Visibility
             // already reflects the search.
             if (tree.HasItems)
-                FilterTree(tree, searchPattern, false);
+                FilterTree(tree, searchPattern, isKeyWordSearch);
             //含关键字的收索项开启
             if (tree.Header.ToString().Contains(searchPattern) || searchPattern.Contains(tree.Header.ToString()))
             {

@@ -229,9 +229,7 @@ namespace ALVEVAN.WPF.Controls
                     txtVisitorArea.Text = VisitorArea;
                     break;
                 case "VisitorTime":
-                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:05:09 is shown as
-                    // 02:05:09.
-                    txtVisitorTime.Text = VisitorTime.ToString("hh:mm:ss");
+                    txtVisitorTime.Text = VisitorTime.ToString("HH:mm:ss");
                     break;
                 case "VisitorPage":
                     txtVisitorPage.Text = VisitorPage;
