@@ -3,7 +3,7 @@
  * lazily from its local database table, and keeps them in step with the server.
  * RefreshPersonCounts or RefreshCompanyCounts starts requests for id and stamp lists. The key
  * handlers compare those lists with the cache, request each listed new or changed entry, and
- * delete the rest from the database and the lists. The item handlers then put each arriving entry into its list
+ * delete the rest from the database. The item handlers then put each arriving entry into its list
  * and its table, but only while the handlers are attached between SubscribeRemoteEvents and
  * UnsubscribeRemoteEvents. BuildPersonTree and BuildCompanyTree turn the lists into a category,
  * question, answer tree whose nodes carry their entity in Tag, which FindTreeItem, RemoveTreeItem
