@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts a WinForms program of this repository under Mono with the Windows API stand-in:
 # builds libuser32.so if needed and puts this folder on LD_LIBRARY_PATH, where the dllmap in the
-# program's .exe.config (008_ALVEVAN/App.config) finds it.
+# program's .exe.config (ALVEVAN.LiveUpdate/App.config) finds it.
 # Usage: stubs/winapi/run.sh <program.exe> [arguments...]
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the Windows API calls of WinAPI (008_ALVEVAN, used by FormEx and the error
+ * Stand-in for the Windows API calls of WinAPI (ALVEVAN.LiveUpdate, used by FormEx and the error
  * reporter's TextBoxEx), built into libuser32.so for Mono on Linux/X11. Under Mono's X11 driver a
  * window handle is an X window id; this library works on it through its own X connection.
  *   CreateRoundRectRgn/SetWindowRgn: shape the window's top-level X window (X Shape extension).
