@@ -1,6 +1,7 @@
 """Weather service pages of the stand-in server (server.py): find.aspx and data.aspx.
 
-Stand-in for the outside weather service the weather control (001, MsnWeatherDataProvider) asks.
+Stand-in for the outside weather service the weather control (ALVEVAN.Weather,
+MsnWeatherDataProvider) asks.
 find.aspx?weasearchstr=TEXT lists the places of the table below whose name contains TEXT;
 data.aspx?weasearchstr=ENTITYID gives the current weather and a five-day forecast for that place,
 in Fahrenheit, computed from its latitude and longitude and the date; an unknown id gets no

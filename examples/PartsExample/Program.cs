@@ -1,6 +1,7 @@
 /*
- * Example of the libraries 002, 003 and 004: looks up an emoticon and a face value, opens the
- * face's embedded picture, and sends a packet with an extension through MessageHandler and back.
+ * Example of the libraries ALVEVAN.Emot, ALVEVAN and ALVEVAN.Face: looks up an emoticon and a face
+ * value, opens the face's embedded picture, and sends a packet with an extension through
+ * MessageHandler and back.
  */
 using System;
 using System.Drawing;
