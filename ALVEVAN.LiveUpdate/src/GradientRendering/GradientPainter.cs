@@ -10,7 +10,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
-using m6GIC90DfQ8UaN3cie;
 namespace GradientRendering
 {
 	internal static class GradientPainter

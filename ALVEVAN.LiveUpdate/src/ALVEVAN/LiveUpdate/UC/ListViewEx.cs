@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using GradientRendering;
-using m6GIC90DfQ8UaN3cie;
 
 namespace ALVEVAN.LiveUpdate.UC
 {

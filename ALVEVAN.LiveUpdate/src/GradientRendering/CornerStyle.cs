@@ -2,7 +2,7 @@
  * Which corners GradientPainter rounds: None (0) fills a plain rectangle with highlight and glow;
  * the others name the rounded corners (All adds a plain rectangle path).
  */
-namespace m6GIC90DfQ8UaN3cie
+namespace GradientRendering
 {
     internal enum CornerStyle
     {
