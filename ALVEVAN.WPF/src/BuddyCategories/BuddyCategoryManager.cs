@@ -11,18 +11,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ALVEVAN.Entity.Server.Chat;
-using ALVEVAN.Json;
+using Newtonsoft.Json;
 using ALVEVAN.Business.Local;
 using ALVEVAN.Business.Remote;
 using ALVEVAN.Helper;
 using ALVEVAN.PrivateEntity;
 using ALVEVAN.Face.PrivateEndPointSrv;
-using ALVEVAN.Json.Linq;
-using ALVEVAN.Json.Converters;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Converters;
 using ALVEVAN.Entity;
 using ChatClient;
 
-namespace FuevgUfh7VWAQww6lc
+namespace BuddyCategories
 {
     /// <summary>
 	/// 好友分组业务
