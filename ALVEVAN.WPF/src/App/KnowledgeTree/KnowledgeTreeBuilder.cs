@@ -18,7 +18,7 @@ using ALVEVAN.Business.Remote;
 using ALVEVAN.Controls;
 using ALVEVAN.Entity.Server.Qa;
 using ALVEVAN.Helper;
-using ALVEVAN.Json;
+using Newtonsoft.Json;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Linq;
