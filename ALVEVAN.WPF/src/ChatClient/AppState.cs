@@ -246,7 +246,7 @@ namespace ChatClient
 
 		internal static void BindTopmostToMainWindow(Window window)
 		{
-			Binding binding = new Binding(StringLookup.Y9WgiatMaO(142652));
+			Binding binding = new Binding(StringLookup.DecodeStringAt(142652));
 			binding.Source = Application.Current.MainWindow;
 			binding.Mode = BindingMode.OneWay;
 			window.SetBinding(Window.TopmostProperty, binding);
@@ -286,11 +286,11 @@ namespace ChatClient
 			string folder = IOHelper.CombinePath(new string[]
 			{
 				Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-				StringLookup.Y9WgiatMaO(142670),
-				StringLookup.Y9WgiatMaO(142680),
+				StringLookup.DecodeStringAt(142670),
+				StringLookup.DecodeStringAt(142680),
 				loginName
 			});
-			string dbPath = IOHelper.CombinePath(new string[] { folder, StringLookup.Y9WgiatMaO(142694) });
+			string dbPath = IOHelper.CombinePath(new string[] { folder, StringLookup.DecodeStringAt(142694) });
 			if (!IOHelper.IsExistFilePath(dbPath))
 			{
 				IOHelper.WriteBuffToFile(ALVEVAN.DB.Resource.db, dbPath);
@@ -714,27 +714,27 @@ namespace ChatClient
 
 		internal static void OpenHomePage()
 		{
-			ProcessHelper.OpenUrl(StringLookup.Y9WgiatMaO(142710));
+			ProcessHelper.OpenUrl(StringLookup.DecodeStringAt(142710));
 		}
 
 		internal static void OpenProfilePage()
 		{
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(142754), HttpUtility.UrlParamEncode(LoginPersonID)));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(142754), HttpUtility.UrlParamEncode(LoginPersonID)));
 		}
 
 		internal static void OpenPersonalPage()
 		{
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(142848), HttpUtility.UrlParamEncode(LoginPersonID)));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(142848), HttpUtility.UrlParamEncode(LoginPersonID)));
 		}
 
 		internal static void OpenHelpPage()
 		{
-			ProcessHelper.OpenUrl(StringLookup.Y9WgiatMaO(142940));
+			ProcessHelper.OpenUrl(StringLookup.DecodeStringAt(142940));
 		}
 
 		internal static void OpenMessagesPage()
 		{
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(142994), HttpUtility.UrlParamEncode(LoginPersonID)));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(142994), HttpUtility.UrlParamEncode(LoginPersonID)));
 		}
 
 		internal static void OpenLeaveMessagePage()
@@ -755,7 +755,7 @@ namespace ChatClient
 
 		internal static void OpenChatPage()
 		{
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(143088), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(LoginPersonID)));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(143088), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(LoginPersonID)));
 		}
 
 		internal static void OpenManagementPage()
@@ -766,11 +766,11 @@ namespace ChatClient
 			}
 			if (!HasLimit(GetLoginEmployee().Limit, 1))
 			{
-				WinMsg.Show(EMessageBoxType.Information, StringLookup.Y9WgiatMaO(143186), StringLookup.Y9WgiatMaO(143198), Application.Current.MainWindow);
+				WinMsg.Show(EMessageBoxType.Information, StringLookup.DecodeStringAt(143186), StringLookup.DecodeStringAt(143198), Application.Current.MainWindow);
 				return;
 			}
 			string password = EncryptHelper.Decrypt(SessionProvider.GetCurrentUser().LoginPwd);
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(143228), HttpUtility.UrlParamEncode(LoginPersonID), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(password)));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(143228), HttpUtility.UrlParamEncode(LoginPersonID), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(password)));
 		}
 
 		internal static void OpenStatisticsPage()
@@ -781,10 +781,10 @@ namespace ChatClient
 			}
 			if (!HasLimit(GetLoginEmployee().Limit, 2))
 			{
-				WinMsg.Show(EMessageBoxType.Information, StringLookup.Y9WgiatMaO(143334), StringLookup.Y9WgiatMaO(143346), Application.Current.MainWindow);
+				WinMsg.Show(EMessageBoxType.Information, StringLookup.DecodeStringAt(143334), StringLookup.DecodeStringAt(143346), Application.Current.MainWindow);
 				return;
 			}
-			ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(143378), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlEncode(UtilHelper.ConvertHex(GetCompany().Name))));
+			ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(143378), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlEncode(UtilHelper.ConvertHex(GetCompany().Name))));
 		}
 
 		private static bool HasLimit(string limit, int value)
@@ -825,7 +825,7 @@ namespace ChatClient
 			if (LicenseChecker.IsLicensed() && GetLoginEmployee() != null)
 			{
 				string password = EncryptHelper.Decrypt(SessionProvider.GetCurrentUser().LoginPwd);
-				ProcessHelper.OpenUrl(string.Format(StringLookup.Y9WgiatMaO(143488), HttpUtility.UrlParamEncode(LoginPersonID), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(password)));
+				ProcessHelper.OpenUrl(string.Format(StringLookup.DecodeStringAt(143488), HttpUtility.UrlParamEncode(LoginPersonID), HttpUtility.UrlParamEncode(GetSessionId()), HttpUtility.UrlParamEncode(password)));
 			}
 		}
 

@@ -129,7 +129,7 @@ namespace ChatDragSources
 					SessionContext currentSessionContext = chatWindow.CurrentSessionContext;
 					if (currentSessionContext != null)
 					{
-						chatWindow.zhN2EPdALS(currentSessionContext);
+						chatWindow.RemoveSession(currentSessionContext);
 						WinSingleChat winSingleChat = new WinSingleChat(currentSessionContext);
 						// A 20-pixel offset up and left places the new window's corner just under
 						// the cursor.
@@ -159,9 +159,9 @@ namespace ChatDragSources
 			// Three entries go in under separate format keys: the offset, the source window and
 			// the session context.
 			DataObject dataObject = new DataObject();
-			dataObject.SetData(StringLookup.Y9WgiatMaO(148210), offset);
-			dataObject.SetData(StringLookup.Y9WgiatMaO(148224), chatWindow);
-			dataObject.SetData(StringLookup.Y9WgiatMaO(148240), sessionContext);
+			dataObject.SetData(StringLookup.DecodeStringAt(148210), offset);
+			dataObject.SetData(StringLookup.DecodeStringAt(148224), chatWindow);
+			dataObject.SetData(StringLookup.DecodeStringAt(148240), sessionContext);
 			return dataObject;
 		}
 

@@ -55,7 +55,7 @@ namespace ChatDropTargets
 
 		public Point GetOffsetPoint(IDataObject data)
 		{
-			return (Point)data.GetData(StringLookup.Y9WgiatMaO(144236));
+			return (Point)data.GetData(StringLookup.DecodeStringAt(144236));
 		}
 
 		public UIElement GetVisualFeedback(IDataObject data)
@@ -73,7 +73,7 @@ namespace ChatDropTargets
 
 		public bool IsValidDataObject(IDataObject data)
 		{
-			string format = StringLookup.Y9WgiatMaO(144250);
+			string format = StringLookup.DecodeStringAt(144250);
 			if (!data.GetDataPresent(format))
 			{
 				pendingData = null;
@@ -82,7 +82,7 @@ namespace ChatDropTargets
 			try
 			{
 				DataObject dataObject = (DataObject)data;
-				Window window = (Window)dataObject.GetData(StringLookup.Y9WgiatMaO(144266));
+				Window window = (Window)dataObject.GetData(StringLookup.DecodeStringAt(144266));
 				// A drag that started in this same window is rejected, so a conversation cannot be
 				// dropped back onto its own window.
 				if (window == chatWindow)
@@ -104,15 +104,15 @@ namespace ChatDropTargets
 		public void OnDropCompleted(IDataObject data, Point dropPoint)
 		{
 			DataObject dataObject = (DataObject)data;
-			WinSingleChat winSingleChat = (WinSingleChat)dataObject.GetData(StringLookup.Y9WgiatMaO(144282));
+			WinSingleChat winSingleChat = (WinSingleChat)dataObject.GetData(StringLookup.DecodeStringAt(144282));
 			// A drop onto the source window itself changes nothing.
 			if (winSingleChat != chatWindow)
 			{
 				SessionContext currentSessionContext = winSingleChat.CurrentSessionContext;
-				// The source window runs zhN2EPdALS on the context first, then the target runs
-				// Eak2IHdg6f on it, and only then is the preview stopped.
-				winSingleChat.zhN2EPdALS(currentSessionContext);
-				chatWindow.Eak2IHdg6f(currentSessionContext);
+				// The source window runs RemoveSession on the context first, then the target runs
+				// AddSession on it, and only then is the preview stopped.
+				winSingleChat.RemoveSession(currentSessionContext);
+				chatWindow.AddSession(currentSessionContext);
 				chatWindow.StopDropPreview();
 			}
 		}
@@ -121,8 +121,8 @@ namespace ChatDropTargets
 		{
 			if (pendingData != null)
 			{
-				WinSingleChat winSingleChat = (WinSingleChat)pendingData.GetData(StringLookup.Y9WgiatMaO(144298));
-				chatWindow.yec2wdLGg2(winSingleChat.CurrentSessionContext);
+				WinSingleChat winSingleChat = (WinSingleChat)pendingData.GetData(StringLookup.DecodeStringAt(144298));
+				chatWindow.ShowDropPreview(winSingleChat.CurrentSessionContext);
 			}
 		}
 
@@ -130,7 +130,7 @@ namespace ChatDropTargets
 		{
 			if (pendingData != null)
 			{
-				WinSingleChat winSingleChat = (WinSingleChat)pendingData.GetData(StringLookup.Y9WgiatMaO(144314));
+				WinSingleChat winSingleChat = (WinSingleChat)pendingData.GetData(StringLookup.DecodeStringAt(144314));
 				chatWindow.StopDropPreview();
 			}
 		}
