@@ -94,8 +94,8 @@ namespace ALVEVAN.Weather
             weatherDataProvider = new MsnWeatherDataProvider();
             // FindResource needs the resources loaded by InitializeComponent; a key of another
             // type gives null through the as-cast.
-            locationsDataProvider = this.FindResource("DgJsBCPjtiOLWh6ojtiO") as ObjectDataProvider; // 搜索的位置列表
-            weatherReportDataProvider = this.FindResource("Ot034HMIDgJsBjtiOLWh6C") as ObjectDataProvider; // 激活WeatherReport的同时并通知指定属性也更改
+            locationsDataProvider = this.FindResource("LocationsDataProvider") as ObjectDataProvider; // 搜索的位置列表
+            weatherReportDataProvider = this.FindResource("WeatherReportDataProvider") as ObjectDataProvider; // 激活WeatherReport的同时并通知指定属性也更改
 
             // 设置弹出框打开、关闭的动作
             SettingsPopup.Opened += new EventHandler(Popup_Opened);
@@ -108,7 +108,7 @@ namespace ALVEVAN.Weather
             SettingsPopup.HorizontalOffset = -50;
             SettingsPopup.VerticalOffset = -100;
 
-            temp_ButtonBg = FindResource("Ot0DgJsBCPWh6imC3C") as Storyboard;
+            temp_ButtonBg = FindResource("ButtonBgStoryboard") as Storyboard;
             temp_ButtonBg.CurrentTimeInvalidated += temp_ButtonBg_CurrentTimeInvalidated;
             temp_ButtonBg.AutoReverse = true;
 
