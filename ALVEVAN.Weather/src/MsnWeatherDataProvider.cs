@@ -86,7 +86,7 @@ namespace ALVEVAN.Weather
 
                                         xmlR.MoveToAttribute("long");
                                         double longitude;
-                                        bool logSucess = Double.TryParse(xmlR.Value, out longitude);
+                                        bool lonSucess = Double.TryParse(xmlR.Value, out longitude);
 
 
                                         // The display name is split on commas, so "Seattle, WA,
@@ -128,7 +128,7 @@ namespace ALVEVAN.Weather
                                             Country = sCountry,
                                             FullName = sFullName,
                                             Latitude = latSucess ? (double?)latitude : null,
-                                            Longitude = logSucess ? (double?)longitude : null,
+                                            Longitude = lonSucess ? (double?)longitude : null,
                                             State = sState,
                                             ZipCode = zipSucess ? (int?)zipCode : null,
                                             LocationCode = locationCode
@@ -312,10 +312,10 @@ namespace ALVEVAN.Weather
                                         // The wind text is split on spaces. Its first part is the
                                         // speed, so "12 mph" gives Speed 12 and sets no direction.
                                         string[] windParts = xmlR.Value.Split(sep);
-                                        double wind;
-                                        Double.TryParse(windParts[0], out wind);
+                                        double windSpeed;
+                                        Double.TryParse(windParts[0], out windSpeed);
 
-                                        wp.WindVector.Speed = wind;
+                                        wp.WindVector.Speed = windSpeed;
 
                                         if (windParts.Length == 3)
                                         {
@@ -357,8 +357,7 @@ namespace ALVEVAN.Weather
 
                                         // The observation time is joined with the separate date
                                         // attribute to form the point's timestamp.
-                                        DateTime time = new DateTime(year, month, day, hour, minute, second);
-                                        wp.Time = time;
+                                        wp.Time = new DateTime(year, month, day, hour, minute, second);
 
                                         // set weather object to wetaher results
                                         wr.LatestWeather = wp;
@@ -419,10 +418,10 @@ namespace ALVEVAN.Weather
 			wr.LatestWeather.Temperature=(5.0/9.0)*(wr.LatestWeather.Temperature-32.0);
 			wr.LatestWeather.HighTemperature=(5.0/9.0)*(wr.LatestWeather.HighTemperature-32.0);
 			wr.LatestWeather.LowTemperature=(5.0/9.0)*(wr.LatestWeather.LowTemperature-32.0);
-			foreach(WeatherRange wr1 in wr.Forecast)
+			foreach(WeatherRange range in wr.Forecast)
 			{
-				wr1.HighTemperature=(5.0/9.0)*(wr1.HighTemperature-32.0);
-				wr1.LowTemperature=(5.0/9.0)*(wr1.LowTemperature-32.0);
+				range.HighTemperature=(5.0/9.0)*(range.HighTemperature-32.0);
+				range.LowTemperature=(5.0/9.0)*(range.LowTemperature-32.0);
 			}
 			return wr;
 		}

@@ -83,7 +83,7 @@ namespace ALVEVAN.Weather
         /// Settings button animation: paused near its end while the popup is open, resumed on
         /// close, and its Completed handler re-enables the button.
         /// </summary>
-        Storyboard temp_ButtonBg;
+        Storyboard buttonBgStoryboard;
 
         public WeatherReaderUI()
         {
@@ -108,13 +108,13 @@ namespace ALVEVAN.Weather
             SettingsPopup.HorizontalOffset = -50;
             SettingsPopup.VerticalOffset = -100;
 
-            temp_ButtonBg = FindResource("ButtonBgStoryboard") as Storyboard;
-            temp_ButtonBg.CurrentTimeInvalidated += temp_ButtonBg_CurrentTimeInvalidated;
-            temp_ButtonBg.AutoReverse = true;
+            buttonBgStoryboard = FindResource("ButtonBgStoryboard") as Storyboard;
+            buttonBgStoryboard.CurrentTimeInvalidated += buttonBgStoryboard_CurrentTimeInvalidated;
+            buttonBgStoryboard.AutoReverse = true;
 
             // Completed fires after the auto-reversed run ends; resetting OkBtnResetState lets the
             // next popup opening start the animation again.
-            temp_ButtonBg.Completed += (s, e) => { OkBtnResetState = true; btnSettings.IsEnabled = true; };
+            buttonBgStoryboard.Completed += (s, e) => { OkBtnResetState = true; btnSettings.IsEnabled = true; };
         }
 
         /// <summary>
@@ -171,10 +171,10 @@ namespace ALVEVAN.Weather
 
         private static void OnHideMinimizeButtonPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            bool show = (bool)e.NewValue;
+            bool hide = (bool)e.NewValue;
 
             WeatherReaderUI weatherReader = (WeatherReaderUI)d;
-            if (show)
+            if (hide)
                 weatherReader.UpdateButtonsBorderHeight();
         }
 
@@ -240,14 +240,14 @@ namespace ALVEVAN.Weather
 
         private void searchLocationsWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            string TextBoxText = searchText;
-            List<MsnLocation> locations = weatherDataProvider.QueryLocations(TextBoxText);
+            string query = searchText;
+            List<MsnLocation> locations = weatherDataProvider.QueryLocations(query);
             locationsDataProvider.ObjectInstance = locations;
 
             // If searchText changed during the query, the handler calls itself to query the newer
             // text, so the list ends on the latest input; for example, typing "Par" then "Paris"
             // mid-query leads to a second query for "Paris".
-            if (TextBoxText.Equals(searchText))
+            if (query.Equals(searchText))
             {
                 isSearchingLocations = false;
                 hasResult = true;
@@ -354,9 +354,9 @@ namespace ALVEVAN.Weather
 
         private void Popup_Closed(object sender, EventArgs e)
         {
-            // Resumes a run paused in temp_ButtonBg_CurrentTimeInvalidated so it finishes
+            // Resumes a run paused in buttonBgStoryboard_CurrentTimeInvalidated so it finishes
             // reversing and Completed re-enables the button.
-            temp_ButtonBg.Resume(this);
+            buttonBgStoryboard.Resume(this);
         }
 
         private void Popup_Opened(object sender, EventArgs e)
@@ -366,20 +366,20 @@ namespace ALVEVAN.Weather
                 // The settings button stays disabled while the animation runs, so the popup cannot
                 // restart it mid-run.
                 btnSettings.IsEnabled = false;
-                temp_ButtonBg.Begin(this, true);
+                buttonBgStoryboard.Begin(this, true);
                 OkBtnResetState = false;
             }
         }
 
-        private void temp_ButtonBg_CurrentTimeInvalidated(object sender, EventArgs e)
+        private void buttonBgStoryboard_CurrentTimeInvalidated(object sender, EventArgs e)
         {
-            var time = temp_ButtonBg.GetCurrentTime(this).Value;
+            var time = buttonBgStoryboard.GetCurrentTime(this).Value;
             Console.WriteLine(time.ToString());
             // Milliseconds is only the millisecond part of the current time, not the total; at
             // 0.975 s it is 975, so the run pauses while the popup is open.
             if (time.Milliseconds >= 970)
                 if (SettingsPopup.IsOpen)
-                    temp_ButtonBg.Pause(this);
+                    buttonBgStoryboard.Pause(this);
         }
 
         /// <summary>
@@ -459,8 +459,7 @@ namespace ALVEVAN.Weather
 
         private void Hyperlink_Click(object sender, RequestNavigateEventArgs e)
         {
-            string url = ((Hyperlink)sender).NavigateUri.ToString();
-            ProcessHelper.OpenUrl(url);
+            ProcessHelper.OpenUrl(((Hyperlink)sender).NavigateUri.ToString());
             // Marking it handled stops the event from routing further up.
             e.Handled = true; //设置已经处理事件，该事件不会再向上级元素抛出，到此结束，相当于类似WPF中事件冒泡到顶
         }

@@ -15,7 +15,6 @@ namespace ALVEVAN.Weather.Converter
             object parameter, System.Globalization.CultureInfo culture)
         {
             string city = value.ToString();
-            string oriCity = city;
             string cityLiteral = ToXPathLiteral(city);
             // Only the first matching node is used when several share the name.
             if(ResourceLoader.GetCityMapping().SelectNodes("//c[@cityZhcn=" + cityLiteral + "]").Count>0){

@@ -32,14 +32,14 @@ namespace ALVEVAN.Weather.Converter
             // ToString is never called on null. Both paths end at 0, which has no case and so
             // gives empty text. The string "26" and the integer 26 both parse to 26, but "26.5"
             // fails and becomes 0.
-            int skyCanInt = 0;
-            int.TryParse(value == null ? string.Empty : value.ToString(), out skyCanInt);
+            int skyCode = 0;
+            int.TryParse(value == null ? string.Empty : value.ToString(), out skyCode);
 
             string result = string.Empty;
 
             // Every code from 1 through 47 appears exactly once, and case order has no effect. For
             // example, 27 matches the first group and returns 晴.
-            switch (skyCanInt)
+            switch (skyCode)
             {
                 case 28:
                 case 27:

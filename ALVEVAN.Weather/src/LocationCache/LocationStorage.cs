@@ -81,11 +81,11 @@ namespace LocationCache
                 Directory.CreateDirectory(Path.GetDirectoryName(_path));
                 using (var ofs = new FileStream(_path, FileMode.Create))
                 {
-                    var location1 = JsonHelper.ConvertJsonToStr(_location);
+                    var json = JsonHelper.ConvertJsonToStr(_location);
                     using (var writer = new StreamWriter(ofs))
                     {
                         //同保存的数据，
-                        writer.WriteLine(location1);
+                        writer.WriteLine(json);
                     }
                 }
             }
@@ -97,8 +97,7 @@ namespace LocationCache
         static LocationStorage()
         {
             // Resolves to Documents\ALVEVAN\MonitorPluginNow\Location.json.
-            var filePathName = new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ALVEVAN", "MonitorPluginNow", "Location.json" };
-            _path = IOHelper.CombinePath(filePathName);
+            _path = IOHelper.CombinePath(new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ALVEVAN", "MonitorPluginNow", "Location.json" });
             _location = null;
         }
     }
