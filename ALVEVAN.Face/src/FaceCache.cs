@@ -1,6 +1,6 @@
 /*
  * Builds a table of face-value codes from an embedded XML resource once, in the static
- * constructor, and serves lookups from it. init_faceDict opens the resource, _readFaceCodeXml_
+ * constructor, and serves lookups from it. InitFaceDict opens the resource, ReadFaceCodeXml
  * turns it into a list of strings, and each code becomes a FaceItem whose Path names an embedded
  * picture. Get and FaceDict only read the filled dictionary.
  */
@@ -21,12 +21,12 @@ namespace ALVEVAN.Face
         /// <summary>
         /// 面值字典
         /// </summary>
-        private static IDictionary<string, FaceItem> __faceDict;
+        private static IDictionary<string, FaceItem> _faceDict;
 
         /// <summary>
         /// 面值字典线程同步锁
         /// </summary>
-        private static readonly object dict_sync_root;
+        private static readonly object _syncRoot;
 
         /// <summary>
         /// 面值字典
@@ -35,7 +35,7 @@ namespace ALVEVAN.Face
         {
             // Returns the cache's own dictionary instance, so a change a caller makes through it
             // is also seen by Get.
-            get { return __faceDict; }
+            get { return _faceDict; }
         }
 
         /// <summary>
@@ -43,11 +43,11 @@ namespace ALVEVAN.Face
         /// </summary>
         static FaceCache()
         {
-            // Both fields must exist before init_faceDict runs, because it locks on dict_sync_root
-            // and adds to __faceDict.
-            __faceDict = new Dictionary<string, FaceItem>();
-            dict_sync_root = new object();
-            init_faceDict();
+            // Both fields must exist before InitFaceDict runs, because it locks on _syncRoot
+            // and adds to _faceDict.
+            _faceDict = new Dictionary<string, FaceItem>();
+            _syncRoot = new object();
+            InitFaceDict();
         }
 
         /// <summary>
@@ -63,13 +63,13 @@ namespace ALVEVAN.Face
             {
                 return fc;
             }
-            if (null != __faceDict && __faceDict.Count > 0)
+            if (null != _faceDict && _faceDict.Count > 0)
             {
                 // Keys match by exact, case-sensitive string, so "50" finds only the key "50"; an
                 // unknown code leaves fc null.
-                if (__faceDict.ContainsKey(code))
+                if (_faceDict.ContainsKey(code))
                 {
-                    fc = __faceDict[code];
+                    fc = _faceDict[code];
                 }
             }
             return fc;
@@ -78,16 +78,16 @@ namespace ALVEVAN.Face
         /// <summary>
         /// 初始化面值
         /// </summary>
-        private static void init_faceDict()
+        private static void InitFaceDict()
         {
-            lock (dict_sync_root)
+            lock (_syncRoot)
             {
                 Assembly curAssembly = Assembly.GetExecutingAssembly();
                 //获取嵌入式资源信息
                 Stream s = curAssembly.GetManifestResourceStream("ALVEVAN.Face.faceCode.xml");
                 // A missing resource gives a null stream, the reader then throws inside
-                // _readFaceCodeXml_, the exception is swallowed, and the table stays empty.
-                List<string> faceList = _readFaceCodeXml_(s);
+                // ReadFaceCodeXml, the exception is swallowed, and the table stays empty.
+                List<string> faceList = ReadFaceCodeXml(s);
 
                 if (null != faceList && faceList.Count > 0)
                 {
@@ -101,9 +101,9 @@ namespace ALVEVAN.Face
                         fc.Path = string.Format("ALVEVAN.Face.pic.{0}.jpg", fc.Code);
                         // A code repeated in the XML keeps its first entry instead of making Add
                         // throw.
-                        if (!__faceDict.ContainsKey(fc.Code))
+                        if (!_faceDict.ContainsKey(fc.Code))
                         {
-                            __faceDict.Add(fc.Code, fc);
+                            _faceDict.Add(fc.Code, fc);
                         }
                     }
                 }
@@ -115,7 +115,7 @@ namespace ALVEVAN.Face
         /// </summary>
         /// <param name="s">代码xml对应的嵌入式资源数据流</param>
         /// <returns>面值代码</returns>
-        private static List<string> _readFaceCodeXml_(Stream s)
+        private static List<string> ReadFaceCodeXml(Stream s)
         {
             List<string> faceList = null;
             try

@@ -25,10 +25,10 @@ namespace ALVEVAN.MP.PackageHandler
             string str = JsonHelper.ConvertJsonToStr(pack);
             byte[] data = null;
             data = Encoding.UTF8.GetBytes(str);
-            byte[] com = CompressHelper.GZipCompress(data, true);
-            byte[] result = EncryptHelper.Encrypt(com, true);
+            byte[] compressed = CompressHelper.GZipCompress(data, true);
+            byte[] result = EncryptHelper.Encrypt(compressed, true);
             data = null;
-            com = null;
+            compressed = null;
             return result;
         }
 
@@ -42,19 +42,19 @@ namespace ALVEVAN.MP.PackageHandler
                 throw new System.NullReferenceException("Data is null");
             }
             //先解密后解压效率会更高一些
-            byte[] decry = EncryptHelper.Decrypt(data, false);
+            byte[] decrypted = EncryptHelper.Decrypt(data, false);
             // When decryption returns null the method returns null instead of throwing, so callers
             // have to check the result.
-            if (decry != null)
+            if (decrypted != null)
             {
-                byte[] com = CompressHelper.GZipDeCompress(decry, false);
-                string str = Encoding.UTF8.GetString(com);
+                byte[] decompressed = CompressHelper.GZipDeCompress(decrypted, false);
+                string str = Encoding.UTF8.GetString(decompressed);
                 // The intermediate plaintext buffers are zeroed once the string has been built
                 // from them.
-                Array.Clear(com, 0, com.Length);
-                Array.Clear(decry, 0, decry.Length);
-                com = null;
-                decry = null;
+                Array.Clear(decompressed, 0, decompressed.Length);
+                Array.Clear(decrypted, 0, decrypted.Length);
+                decompressed = null;
+                decrypted = null;
                 return JsonHelper.ConvertStrToJson<MessagePack>(str);
             }
             return null;
