@@ -239,8 +239,7 @@ namespace ALVEVAN.Bug
             IHttpClient httpClient = new HttpClient();
             // DefaultWebProxy follows the system proxy settings, so the post takes the same route
             // as other web requests on the machine.
-            var defaultProxy = System.Net.WebRequest.DefaultWebProxy;
-            httpClient.Connect(ErrorReportUrl, data, defaultProxy, (sender, args) => completeAction());
+            httpClient.Connect(ErrorReportUrl, data, System.Net.WebRequest.DefaultWebProxy, (sender, args) => completeAction());
             httpClient.SendAsync();
         }
 
