@@ -13,9 +13,9 @@ namespace Launcher
         [STAThread]
         private static void Main()
         {
-            bool m;
-            System.Threading.Mutex mutex = new System.Threading.Mutex(true, Application.ProductName, out m);
-            if (m)
+            bool createdNew;
+            System.Threading.Mutex mutex = new System.Threading.Mutex(true, Application.ProductName, out createdNew);
+            if (createdNew)
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);

@@ -204,18 +204,18 @@ namespace ALVEVAN.LiveUpdate
             {
                 if (listView.SelectedItems.Count > 0)
                 {
-                    ALVEVAN.DL.Download.Downloader[] array = new ALVEVAN.DL.Download.Downloader[listView.SelectedItems.Count];
-                    for (int index = 0; index < array.Length; index++)
+                    ALVEVAN.DL.Download.Downloader[] downloaders = new ALVEVAN.DL.Download.Downloader[listView.SelectedItems.Count];
+                    for (int index = 0; index < downloaders.Length; index++)
                     {
-                        array[index] = (itemToDownloader[listView.SelectedItems[index]] as ALVEVAN.DL.Download.Downloader);
+                        downloaders[index] = (itemToDownloader[listView.SelectedItems[index]] as ALVEVAN.DL.Download.Downloader);
                     }
-                    return array;
+                    return downloaders;
                 }
                 return null;
             }
         }
 
-        private void DownloadAdded(object e, DownloaderEventArgs i)
+        private void DownloadAdded(object sender, DownloaderEventArgs e)
         {
             // Once the window handle exists, the row is added on the UI thread through
             // BeginInvoke; before that it is added directly.
@@ -223,28 +223,28 @@ namespace ALVEVAN.LiveUpdate
             {
                 MethodInvoker method = delegate
                 {
-                    AddDownloadToList(i.Downloader);
+                    AddDownloadToList(e.Downloader);
                 };
                 BeginInvoke(method);
             }
             else
             {
-                AddDownloadToList(i.Downloader);
+                AddDownloadToList(e.Downloader);
             }
         }
 
-        private void DownloadRemoved(object e, DownloaderEventArgs i)
+        private void DownloadRemoved(object sender, DownloaderEventArgs e)
         {
             // Once the window handle exists, removal goes through BeginInvoke, so the row
             // disappears later on the UI thread; before that it is removed directly.
             MethodInvoker method = delegate
             {
-                ListViewItem listViewItem = downloaderToItem[i.Downloader] as ListViewItem;
+                ListViewItem listViewItem = downloaderToItem[e.Downloader] as ListViewItem;
                 if (listViewItem != null)
                 {
                     // The map entries are set to null rather than deleted, so later lookups for
                     // this row or downloader return null.
-                    downloaderToItem[i.Downloader] = null;
+                    downloaderToItem[e.Downloader] = null;
                     itemToDownloader[listViewItem] = null;
                     listViewItem.Remove();
                 }
@@ -265,23 +265,23 @@ namespace ALVEVAN.LiveUpdate
         /// means changing those indexes too. The rate cell starts empty and is filled on the first
         /// refresh.
         /// </summary>
-        private void AddDownloadToList(ALVEVAN.DL.Download.Downloader e)
+        private void AddDownloadToList(ALVEVAN.DL.Download.Downloader downloader)
         {
-            string extension = Path.GetExtension(e.LocalFile);
+            string extension = Path.GetExtension(downloader.LocalFile);
             ListViewItem listViewItem = new ListViewItem();
             listViewItem.ImageIndex = FileTypeImageList.GetImageIndexByExtention(extension);
-            listViewItem.Text = Path.GetFileName(e.LocalFile);
-            listViewItem.SubItems.Add(ByteFormatter.ToString(e.FileSize));
-            listViewItem.SubItems.Add(ByteFormatter.ToString(e.DownloadedCompletedTotal));
-            listViewItem.SubItems.Add($"{e.Progress}");
-            listViewItem.SubItems.Add(TimeSpanFormatter.ToString(e.LeaveTime));
+            listViewItem.Text = Path.GetFileName(downloader.LocalFile);
+            listViewItem.SubItems.Add(ByteFormatter.ToString(downloader.FileSize));
+            listViewItem.SubItems.Add(ByteFormatter.ToString(downloader.DownloadedCompletedTotal));
+            listViewItem.SubItems.Add($"{downloader.Progress}");
+            listViewItem.SubItems.Add(TimeSpanFormatter.ToString(downloader.LeaveTime));
             listViewItem.SubItems.Add("");
-            listViewItem.SubItems.Add(string.Concat(e.CreatedDateTime.ToShortDateString(), " ", e.CreatedDateTime.ToShortTimeString()));
-            listViewItem.SubItems.Add(e.DownLoaderState.ToString());
-            listViewItem.SubItems.Add(SupportResume(e));
-            listViewItem.SubItems.Add(e.ResourceLocation.URL);
-            downloaderToItem[e] = listViewItem;
-            itemToDownloader[listViewItem] = e;
+            listViewItem.SubItems.Add(string.Concat(downloader.CreatedDateTime.ToShortDateString(), " ", downloader.CreatedDateTime.ToShortTimeString()));
+            listViewItem.SubItems.Add(downloader.DownLoaderState.ToString());
+            listViewItem.SubItems.Add(SupportResume(downloader));
+            listViewItem.SubItems.Add(downloader.ResourceLocation.URL);
+            downloaderToItem[downloader] = listViewItem;
+            itemToDownloader[listViewItem] = downloader;
             listView.Items.Add(listViewItem);
         }
 
@@ -310,17 +310,17 @@ namespace ALVEVAN.LiveUpdate
                     return;
                 }
                 ALVEVAN.DL.Download.Downloader downloader = itemToDownloader[item] as ALVEVAN.DL.Download.Downloader;
-                if ((object)downloader == null)
+                if (downloader == null)
                 {
                     return;
                 }
                 // The Tag holds the state written at the last refresh; a row never refreshed has
                 // no Tag and counts as Faild, so its first refresh always happens.
-                EDownloaderState eDownloaderState = (item.Tag != null) ? ((EDownloaderState)item.Tag) : EDownloaderState.Faild;
+                EDownloaderState cachedState = (item.Tag != null) ? ((EDownloaderState)item.Tag) : EDownloaderState.Faild;
                 // A row is rewritten when its state changed since the last refresh or its cached
                 // state is Working, Faild or Complated. Any other row whose state stayed the same
                 // keeps its old size, progress, time and rate text.
-                if (eDownloaderState != downloader.DownLoaderState || eDownloaderState == EDownloaderState.Working || eDownloaderState == EDownloaderState.Faild || eDownloaderState == EDownloaderState.Complated)
+                if (cachedState != downloader.DownLoaderState || cachedState == EDownloaderState.Working || cachedState == EDownloaderState.Faild || cachedState == EDownloaderState.Complated)
                 {
                     item.SubItems[1].Text = ByteFormatter.ToString(downloader.FileSize);
                     item.SubItems[2].Text = ByteFormatter.ToString(downloader.DownloadedCompletedTotal);

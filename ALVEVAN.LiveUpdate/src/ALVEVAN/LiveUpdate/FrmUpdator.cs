@@ -144,30 +144,30 @@ namespace ALVEVAN.LiveUpdate
 				{
 					document = new XPathDocument(reader);
 				}
-				XPathNodeIterator iter_op = document.CreateNavigator().Select("/update/options");
-				iter_op.MoveNext();
-				_isRestartApp = ((iter_op.Current.Value == "true") ? false : true);
+				XPathNodeIterator options = document.CreateNavigator().Select("/update/options");
+				options.MoveNext();
+				_isRestartApp = ((options.Current.Value == "true") ? false : true);
 
 				XPathNodeIterator files = document.CreateNavigator().Select("/update/files/file");
 				foreach (XPathNavigator file in files)
 				{
-					UpdateFile vol = new UpdateFile();
-					vol.FileName = file.GetAttribute("name", "");
-					vol.Version = file.GetAttribute("version", "");
-					vol.URL = file.GetAttribute("url", "");
-					EnsureFileNameInFolders(vol.FileName);
-					_files.Add(vol);
+					UpdateFile updateFile = new UpdateFile();
+					updateFile.FileName = file.GetAttribute("name", "");
+					updateFile.Version = file.GetAttribute("version", "");
+					updateFile.URL = file.GetAttribute("url", "");
+					EnsureFileNameInFolders(updateFile.FileName);
+					_files.Add(updateFile);
 				}
 
 				XPathNodeIterator self = document.CreateNavigator().Select("/update/self");
 				self.MoveNext();
 				{
-					UpdateFile vol = new UpdateFile();
-					vol.FileName = self.Current.GetAttribute("name", "");
-					vol.Version = self.Current.GetAttribute("version", "");
-					vol.URL = self.Current.GetAttribute("url", "");
-					EnsureFileNameInFolders(vol.FileName);
-					_selfFile = vol;
+					UpdateFile updateFile = new UpdateFile();
+					updateFile.FileName = self.Current.GetAttribute("name", "");
+					updateFile.Version = self.Current.GetAttribute("version", "");
+					updateFile.URL = self.Current.GetAttribute("url", "");
+					EnsureFileNameInFolders(updateFile.FileName);
+					_selfFile = updateFile;
 				}
 
 				XPathNodeIterator log = document.CreateNavigator().Select("/update/log");
@@ -280,21 +280,21 @@ namespace ALVEVAN.LiveUpdate
 				_logInfo = "已是最新版本。";
 			}
 		}
-		private void Add(string url, string filename, bool issofile)
+		private void Add(string url, string filename, bool inTempFolder)
 		{
-			bool isMath = false;
+			bool alreadyAdded = false;
 			foreach (Downloader downtask in DownloadManager.Instance.Downloads)
 			{
 				if (downtask.ResourceLocation.URL == url)
 				{
-					isMath = true;
+					alreadyAdded = true;
 					break;
 				}
 			}
-			if (!isMath)
+			if (!alreadyAdded)
 			{
 				string sFilePath = filename;
-				if (issofile)
+				if (inTempFolder)
 				{
 					sFilePath = _tempPath + filename;
 				}
@@ -426,8 +426,7 @@ namespace ALVEVAN.LiveUpdate
 				using (FrmProxy proxy = new FrmProxy(VarDefine.ProxyHostName, VarDefine.ProxyHostPort.ToString(), VarDefine.ProxyUserName, VarDefine.ProxyPassword))
 				{
 					proxy.StartPosition = FormStartPosition.CenterScreen;
-					DialogResult result = proxy.ShowDialog();
-					if (result == DialogResult.OK)
+					if (proxy.ShowDialog() == DialogResult.OK)
 					{
 						VarDefine.ProxyHostName = proxy.GetProxyHostName();
 						VarDefine.ProxyHostPort = proxy.GetProxyHostPort();
