@@ -61,7 +61,7 @@ namespace GradientRendering
 				linearGradientBrush.InterpolationColors = interpolationColors;
 				// The rounded branch draws only the fill and border; the highlight and glow are
 				// skipped here.
-				if (cornerStyle != 0)
+				if (cornerStyle != CornerStyle.None)
 				{
 					using (GraphicsPath path = CreateRoundedPath(bounds, radius, cornerStyle, false))
 					{
@@ -126,9 +126,9 @@ namespace GradientRendering
 					{
 						return;
 					}
-					using (Pen pen2 = new Pen(borderColor))
+					using (Pen pen = new Pen(borderColor))
 					{
-						graphics.DrawRectangle(pen2, bounds);
+						graphics.DrawRectangle(pen, bounds);
 					}
 				}
 			}
@@ -200,9 +200,9 @@ namespace GradientRendering
 			// The inner frame sits one pixel inside the outer one; on a very small rectangle this
 			// inflate can leave a zero or negative size.
 			bounds.Inflate(-1, -1);
-			using (Pen pen2 = new Pen(innerBorderColor))
+			using (Pen innerPen = new Pen(innerBorderColor))
 			{
-				graphics.DrawRectangle(pen2, bounds);
+				graphics.DrawRectangle(innerPen, bounds);
 			}
 		}
 
@@ -252,9 +252,9 @@ namespace GradientRendering
 				graphics.DrawRectangle(pen, bounds);
 			}
 			bounds.Inflate(-1, -1);
-			using (Pen pen2 = new Pen(innerBorderColor))
+			using (Pen innerPen = new Pen(innerBorderColor))
 			{
-				graphics.DrawRectangle(pen2, bounds);
+				graphics.DrawRectangle(innerPen, bounds);
 			}
 		}
 
@@ -269,7 +269,7 @@ namespace GradientRendering
 			GraphicsPath graphicsPath = new GraphicsPath();
 			// When inset is set, right and bottom coordinates move in by one pixel so a pen stroke
 			// lands inside the bounds.
-			int num = inset ? 1 : 0;
+			int edgeInset = inset ? 1 : 0;
 			switch (cornerStyle)
 			{
 			case CornerStyle.All:
@@ -279,29 +279,29 @@ namespace GradientRendering
 				break;
 			case CornerStyle.Round:
 				graphicsPath.AddArc(bounds.X, bounds.Y, radius, radius, 180f, 90f);
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Y, radius, radius, 270f, 90f);
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Bottom - radius - num, radius, radius, 0f, 90f);
-				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - num, radius, radius, 90f, 90f);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Y, radius, radius, 270f, 90f);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Bottom - radius - edgeInset, radius, radius, 0f, 90f);
+				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - edgeInset, radius, radius, 90f, 90f);
 				break;
 			case CornerStyle.RoundLeft:
 				graphicsPath.AddArc(bounds.X, bounds.Y, radius, radius, 180f, 90f);
-				graphicsPath.AddLine(bounds.Right - num, bounds.Y, bounds.Right - num, bounds.Bottom - num);
-				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - num, radius, radius, 90f, 90f);
+				graphicsPath.AddLine(bounds.Right - edgeInset, bounds.Y, bounds.Right - edgeInset, bounds.Bottom - edgeInset);
+				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - edgeInset, radius, radius, 90f, 90f);
 				break;
 			case CornerStyle.RoundRight:
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Y, radius, radius, 270f, 90f);
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Bottom - radius - num, radius, radius, 0f, 90f);
-				graphicsPath.AddLine(bounds.X, bounds.Bottom - num, bounds.X, bounds.Y);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Y, radius, radius, 270f, 90f);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Bottom - radius - edgeInset, radius, radius, 0f, 90f);
+				graphicsPath.AddLine(bounds.X, bounds.Bottom - edgeInset, bounds.X, bounds.Y);
 				break;
 			case CornerStyle.RoundTop:
 				graphicsPath.AddArc(bounds.X, bounds.Y, radius, radius, 180f, 90f);
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Y, radius, radius, 270f, 90f);
-				graphicsPath.AddLine(bounds.Right - num, bounds.Bottom - num, bounds.X, bounds.Bottom - num);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Y, radius, radius, 270f, 90f);
+				graphicsPath.AddLine(bounds.Right - edgeInset, bounds.Bottom - edgeInset, bounds.X, bounds.Bottom - edgeInset);
 				break;
 			case CornerStyle.RoundBottom:
-				graphicsPath.AddArc(bounds.Right - radius - num, bounds.Bottom - radius - num, radius, radius, 0f, 90f);
-				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - num, radius, radius, 90f, 90f);
-				graphicsPath.AddLine(bounds.X, bounds.Y, bounds.Right - num, bounds.Y);
+				graphicsPath.AddArc(bounds.Right - radius - edgeInset, bounds.Bottom - radius - edgeInset, radius, radius, 0f, 90f);
+				graphicsPath.AddArc(bounds.X, bounds.Bottom - radius - edgeInset, radius, radius, 90f, 90f);
+				graphicsPath.AddLine(bounds.X, bounds.Y, bounds.Right - edgeInset, bounds.Y);
 				break;
 			}
 			// Closing the figure adds the final side back to the start point, which is why each
@@ -333,7 +333,7 @@ namespace GradientRendering
 					{
 						Color.FromArgb(surroundAlpha, color)
 					};
-					pathGradientBrush.CenterPoint = new PointF((float)bounds.X + (float)bounds.Width / 2f, (float)bounds.Y + (float)bounds.Height / 2f);
+					pathGradientBrush.CenterPoint = new PointF(bounds.X + bounds.Width / 2f, bounds.Y + bounds.Height / 2f);
 					graphics.FillPath(pathGradientBrush, graphicsPath);
 				}
 			}

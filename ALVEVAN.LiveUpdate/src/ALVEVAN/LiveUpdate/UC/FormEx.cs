@@ -324,15 +324,15 @@ namespace ALVEVAN.LiveUpdate.UC
 			// the right edge from columns 20 to 30. Top and bottom are stretched from the 6-pixel
 			// column at 12. The edges reach 5 pixels past the top and bottom to cover the corners,
 			// and all of it is drawn last so it sits over everything else.
-			Image image2 = this.resourceManager.GetObject(Licensing.LicenseGuard.DecodeStringAt(208)) as Image;
-			graphics.DrawImage(image2, new Rectangle(0, 0, 10, 10), 5, 5, 10, 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(0, -5, 10, base.Height + 10), 5, 5, 10, image2.Height - 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(-5, base.Height - 10, 10, 10), 0, image2.Height - 15, 10, 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(base.Width - 9, -5, 10, 10), 20, 0, 10, 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(base.Width - 9, -5, 10, base.Height + 10), 20, 5, 10, image2.Height - 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(base.Width - 9, base.Height - 10, 10, 10), 20, image2.Height - 15, 10, 10, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(5, -5, base.Width - 10, 18), 12, 0, 6, 18, GraphicsUnit.Pixel);
-			graphics.DrawImage(image2, new Rectangle(5, base.Height - 6, base.Width - 10, 18), new Rectangle(12, 0, 6, 18), GraphicsUnit.Pixel);
+			Image borderImage = this.resourceManager.GetObject(Licensing.LicenseGuard.DecodeStringAt(208)) as Image;
+			graphics.DrawImage(borderImage, new Rectangle(0, 0, 10, 10), 5, 5, 10, 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(0, -5, 10, base.Height + 10), 5, 5, 10, borderImage.Height - 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(-5, base.Height - 10, 10, 10), 0, borderImage.Height - 15, 10, 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(base.Width - 9, -5, 10, 10), 20, 0, 10, 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(base.Width - 9, -5, 10, base.Height + 10), 20, 5, 10, borderImage.Height - 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(base.Width - 9, base.Height - 10, 10, 10), 20, borderImage.Height - 15, 10, 10, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(5, -5, base.Width - 10, 18), 12, 0, 6, 18, GraphicsUnit.Pixel);
+			graphics.DrawImage(borderImage, new Rectangle(5, base.Height - 6, base.Width - 10, 18), new Rectangle(12, 0, 6, 18), GraphicsUnit.Pixel);
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -392,19 +392,16 @@ namespace ALVEVAN.LiveUpdate.UC
 			Point location = e.Location;
 			if (e.Button == MouseButtons.Left)
 			{
-				Rectangle rect = this.GetCloseButtonRect();
-				if (rect.Contains(location))
+				if (this.GetCloseButtonRect().Contains(location))
 				{
 					this.SetCloseButtonState(ButtonState.Pressed);
 				}
-				Rectangle rect2 = this.GetMinimizeButtonRect();
-				if (rect2.Contains(location))
+				if (this.GetMinimizeButtonRect().Contains(location))
 				{
 					this.SetMinimizeButtonState(ButtonState.Pressed);
 				}
 				// Outside All this rectangle is Empty, so this test never matches.
-				Rectangle rect3 = this.GetMaximizeButtonRect();
-				if (rect3.Contains(location))
+				if (this.GetMaximizeButtonRect().Contains(location))
 				{
 					this.SetMaximizeButtonState(ButtonState.Pressed);
 				}
@@ -425,10 +422,9 @@ namespace ALVEVAN.LiveUpdate.UC
 			if (e.Button == MouseButtons.Left)
 			{
 				Point location = e.Location;
-				Rectangle rect = this.GetCloseButtonRect();
 				// A release counts as a click only inside that button's rectangle; a release
 				// anywhere else cancels the button back to Normal.
-				if (rect.Contains(location))
+				if (this.GetCloseButtonRect().Contains(location))
 				{
 					this.SetCloseButtonState(ButtonState.Hover);
 					base.Close();
@@ -437,8 +433,7 @@ namespace ALVEVAN.LiveUpdate.UC
 				{
 					this.SetCloseButtonState(ButtonState.Normal);
 				}
-				Rectangle rect2 = this.GetMinimizeButtonRect();
-				if (rect2.Contains(location))
+				if (this.GetMinimizeButtonRect().Contains(location))
 				{
 					this.SetMinimizeButtonState(ButtonState.Hover);
 					this.WindowState = FormWindowState.Minimized;
@@ -447,8 +442,7 @@ namespace ALVEVAN.LiveUpdate.UC
 				{
 					this.SetMinimizeButtonState(ButtonState.Normal);
 				}
-				Rectangle rect3 = this.GetMaximizeButtonRect();
-				if (rect3.Contains(location))
+				if (this.GetMaximizeButtonRect().Contains(location))
 				{
 					this.SetMaximizeButtonState(ButtonState.Hover);
 					if (this.WindowState == FormWindowState.Maximized)
