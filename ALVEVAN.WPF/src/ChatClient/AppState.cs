@@ -28,15 +28,13 @@ namespace ChatClient
 		{
 			internal static void TrimWorkingSet()
 			{
-				bool trimFailed = MemoryTrimmer.hasFailed;
-				if (!trimFailed)
+				if (!MemoryTrimmer.hasFailed)
 				{
 					Process currentProcess = null;
 					try
 					{
 						currentProcess = Process.GetCurrentProcess();
-						bool isLarge = currentProcess != null && currentProcess.WorkingSet64 > 157286400L;
-						if (isLarge)
+						if (currentProcess != null && currentProcess.WorkingSet64 > 157286400L)
 						{
 							currentProcess.MinWorkingSet = currentProcess.MinWorkingSet;
 							currentProcess.MaxWorkingSet = currentProcess.MaxWorkingSet;
@@ -48,8 +46,7 @@ namespace ChatClient
 					}
 					finally
 					{
-						bool hasProcess = currentProcess != null;
-						if (hasProcess)
+						if (currentProcess != null)
 						{
 							currentProcess.Dispose();
 							currentProcess = null;
@@ -809,15 +806,13 @@ namespace ChatClient
 		{
 			if (id != Guid.Empty)
 			{
-				string url = string.Format(ConstantDefine.CHAT_MSG_URL, HttpUtility.UrlParamEncode(id));
-				ProcessHelper.OpenUrl(url);
+				ProcessHelper.OpenUrl(string.Format(ConstantDefine.CHAT_MSG_URL, HttpUtility.UrlParamEncode(id)));
 			}
 		}
 
 		internal static void OpenEmployeeMessageUrl()
 		{
-			string url = string.Format(ConstantDefine.EMP_MSG_URL, HttpUtility.UrlParamEncode(LoginPersonID));
-			ProcessHelper.OpenUrl(url);
+			ProcessHelper.OpenUrl(string.Format(ConstantDefine.EMP_MSG_URL, HttpUtility.UrlParamEncode(LoginPersonID)));
 		}
 
 		internal static void OpenLoginAuthPage()

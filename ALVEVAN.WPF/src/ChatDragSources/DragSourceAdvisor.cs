@@ -107,11 +107,10 @@ namespace ChatDragSources
 			};
 			// The brush paints the live layout root, so the preview follows the window's current
 			// content.
-			VisualBrush fill = new VisualBrush(WinSingleChat.LayoutRoot)
+			rectangle.Fill = new VisualBrush(WinSingleChat.LayoutRoot)
 			{
 				Stretch = Stretch.Uniform
 			};
-			rectangle.Fill = fill;
 			rectangle.Opacity = 0.6;
 			rectangle.IsHitTestVisible = false;
 			feedbackPopup.AllowsTransparency = true;

@@ -753,8 +753,8 @@ namespace App.KnowledgeTree
                     // under questions under categories.
                     if (q.HasItems)
                     {
-                        var headerItem = FindTreeItem(q, item);
-                        if (headerItem != null) return headerItem;
+                        var foundItem = FindTreeItem(q, item);
+                        if (foundItem != null) return foundItem;
                     }
                 }
             }
@@ -777,18 +777,18 @@ namespace App.KnowledgeTree
                 //Control类型
                 if (item is TreeViewItem)
                 {
-                    var me = item as TreeViewItem;
-                    if (me == headerTreeItem)
+                    var child = item as TreeViewItem;
+                    if (child == headerTreeItem)
                     {
                         // Only the first occurrence is removed, and the loop stops at once so the
                         // changed Items collection is not indexed further.
-                        tree.Items.Remove(me);
+                        tree.Items.Remove(child);
                         isDeleted = true;
                         break;
                     }
-                    if (me.HasItems)
+                    if (child.HasItems)
                     {
-                        var hasDeleted = RemoveTreeItem(me, headerTreeItem);
+                        var hasDeleted = RemoveTreeItem(child, headerTreeItem);
                         // A removal found deeper is passed straight back up through every level as
                         // true.
                         if (hasDeleted) return hasDeleted;
