@@ -611,21 +611,21 @@ namespace App.KnowledgeTree
             // Returns null and adds nothing when either argument is null; the tree builders check
             // only the category node for this.
             if (tree == null || item == null) return null;
-            var q = new TreeViewItem();
+            var treeItem = new TreeViewItem();
             // The branches test the entity types; an object of any other type still gets a node,
             // with no header or tooltip, carrying the object in Tag.
             if (item is PersonQuestionCate)
             {
-                q.Header = (item as PersonQuestionCate).Name;
+                treeItem.Header = (item as PersonQuestionCate).Name;
             }
             else if (item is PersonQuestion)
             {
                 var question = item as PersonQuestion;
-                q.Header = question.Content;
+                treeItem.Header = question.Content;
                 // Question nodes show the text as header and a balloon tooltip pairing that text
                 // with a keyword line; the transparent background and border leave only the
                 // balloon visible, placed above the node and shifted 30 units right.
-                q.ToolTip = new ToolTip
+                treeItem.ToolTip = new ToolTip
                 {
                     Content = new BalloonBigTip(question.Content, "关键字：" + question.Keyword),
                     Background = Brushes.Transparent,
@@ -637,13 +637,13 @@ namespace App.KnowledgeTree
             }
             else if (item is PersonAnswer)
             {
-                q.Header = (item as PersonAnswer).Content;
+                treeItem.Header = (item as PersonAnswer).Content;
                 // The answer's tooltip title is the parent's header, so an answer gets a tooltip
                 // only when added under a TreeViewItem; one added straight to a TreeView has none.
                 if (tree is TreeViewItem)
                 {
                     var headerItem = tree as TreeViewItem;
-                    q.ToolTip = new ToolTip
+                    treeItem.ToolTip = new ToolTip
                     {
                         Content = new BalloonBigTip(headerItem.Header.ToString(), (item as PersonAnswer).Content),
                         Background = Brushes.Transparent,
@@ -656,14 +656,14 @@ namespace App.KnowledgeTree
             }
             else if (item is CompanyQuestionCate)
             {
-                q.Header = (item as CompanyQuestionCate).Name;
+                treeItem.Header = (item as CompanyQuestionCate).Name;
             }
             else if (item is CompanyQuestion)
             {
                 var question = item as CompanyQuestion;
-                q.Header = question.Content;
+                treeItem.Header = question.Content;
                 // Company questions get the same balloon tooltip as person questions.
-                q.ToolTip = new ToolTip
+                treeItem.ToolTip = new ToolTip
                 {
                     Content = new BalloonBigTip(question.Content, "关键字：" + question.Keyword),
                     Background = Brushes.Transparent,
@@ -675,12 +675,12 @@ namespace App.KnowledgeTree
             }
             else if (item is CompanyAnswer)
             {
-                q.Header = (item as CompanyAnswer).Content;
+                treeItem.Header = (item as CompanyAnswer).Content;
                 // As for person answers, the tooltip exists only under a TreeViewItem parent.
                 if (tree is TreeViewItem)
                 {
                     var headerItem = tree as TreeViewItem;
-                    q.ToolTip = new ToolTip
+                    treeItem.ToolTip = new ToolTip
                     {
                         Content = new BalloonBigTip(headerItem.Header.ToString(), (item as CompanyAnswer).Content),
                         Background = Brushes.Transparent,
@@ -693,9 +693,9 @@ namespace App.KnowledgeTree
             }
             // Tag keeps the entity itself; FindTreeItem compares its id and FilterTreeItem reads
             // its keywords.
-            q.Tag = item;
-            tree.Items.Add(q);
-            return q;
+            treeItem.Tag = item;
+            tree.Items.Add(treeItem);
+            return treeItem;
         }
 
         /// <summary>
@@ -707,53 +707,53 @@ namespace App.KnowledgeTree
             // entity type and id as item; an equal id on a different type never matches. Returns
             // null when nothing matches or either argument is null.
             if (tree == null || item == null) return null;
-            foreach (var _item in tree.Items)
+            foreach (var child in tree.Items)
             {
                 //Control类型
-                if (_item is TreeViewItem)
+                if (child is TreeViewItem)
                 {
-                    var q = _item as TreeViewItem;
-                    if (q.Tag is PersonQuestionCate && item is PersonQuestionCate)
+                    var childItem = child as TreeViewItem;
+                    if (childItem.Tag is PersonQuestionCate && item is PersonQuestionCate)
                     {
-                        var oldItem = q.Tag as PersonQuestionCate;
+                        var oldItem = childItem.Tag as PersonQuestionCate;
                         var newItem = item as PersonQuestionCate;
-                        if (oldItem.PersonQuestionCateId == newItem.PersonQuestionCateId) return q;
+                        if (oldItem.PersonQuestionCateId == newItem.PersonQuestionCateId) return childItem;
                     }
-                    else if (q.Tag is PersonQuestion && item is PersonQuestion)
+                    else if (childItem.Tag is PersonQuestion && item is PersonQuestion)
                     {
-                        var oldItem = q.Tag as PersonQuestion;
+                        var oldItem = childItem.Tag as PersonQuestion;
                         var newItem = item as PersonQuestion;
-                        if (oldItem.PersonQuestionId == newItem.PersonQuestionId) return q;
+                        if (oldItem.PersonQuestionId == newItem.PersonQuestionId) return childItem;
                     }
-                    else if (q.Tag is PersonAnswer && item is PersonAnswer)
+                    else if (childItem.Tag is PersonAnswer && item is PersonAnswer)
                     {
-                        var oldItem = q.Tag as PersonAnswer;
+                        var oldItem = childItem.Tag as PersonAnswer;
                         var newItem = item as PersonAnswer;
-                        if (oldItem.PersonAnswerId == newItem.PersonAnswerId) return q;
+                        if (oldItem.PersonAnswerId == newItem.PersonAnswerId) return childItem;
                     }
-                    else if (q.Tag is CompanyQuestionCate && item is CompanyQuestionCate)
+                    else if (childItem.Tag is CompanyQuestionCate && item is CompanyQuestionCate)
                     {
-                        var oldItem = q.Tag as CompanyQuestionCate;
+                        var oldItem = childItem.Tag as CompanyQuestionCate;
                         var newItem = item as CompanyQuestionCate;
-                        if (oldItem.CompanyQuestionCateId == newItem.CompanyQuestionCateId) return q;
+                        if (oldItem.CompanyQuestionCateId == newItem.CompanyQuestionCateId) return childItem;
                     }
-                    else if (q.Tag is CompanyQuestion && item is CompanyQuestion)
+                    else if (childItem.Tag is CompanyQuestion && item is CompanyQuestion)
                     {
-                        var oldItem = q.Tag as CompanyQuestion;
+                        var oldItem = childItem.Tag as CompanyQuestion;
                         var newItem = item as CompanyQuestion;
-                        if (oldItem.CompanyQuestionId == newItem.CompanyQuestionId) return q;
+                        if (oldItem.CompanyQuestionId == newItem.CompanyQuestionId) return childItem;
                     }
-                    else if (q.Tag is CompanyAnswer && item is CompanyAnswer)
+                    else if (childItem.Tag is CompanyAnswer && item is CompanyAnswer)
                     {
-                        var oldItem = q.Tag as CompanyAnswer;
+                        var oldItem = childItem.Tag as CompanyAnswer;
                         var newItem = item as CompanyAnswer;
-                        if (oldItem.CompanyAnswerId == newItem.CompanyAnswerId) return q;
+                        if (oldItem.CompanyAnswerId == newItem.CompanyAnswerId) return childItem;
                     }
                     // Children are searched whenever this node did not return, since answers sit
                     // under questions under categories.
-                    if (q.HasItems)
+                    if (childItem.HasItems)
                     {
-                        var foundItem = FindTreeItem(q, item);
+                        var foundItem = FindTreeItem(childItem, item);
                         if (foundItem != null) return foundItem;
                     }
                 }
