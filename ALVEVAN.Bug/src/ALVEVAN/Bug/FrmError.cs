@@ -110,11 +110,11 @@ namespace ALVEVAN.Bug
         /// before the text is set; a null, empty or whitespace-only value leaves the error box with
         /// no text.
         /// </summary>
-        public FrmError (string ex) : this()
+        public FrmError (string errorText) : this()
         {
-            if (!string.IsNullOrWhiteSpace(ex))
+            if (!string.IsNullOrWhiteSpace(errorText))
             {
-                this.errorTextBox.Text = ex;
+                this.errorTextBox.Text = errorText;
             }
         }
 
